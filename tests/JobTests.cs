@@ -200,11 +200,21 @@ public class JobTests
     {
         Game.Start(1);
         Do("wait 1");
-        Put("Player", At("Enemy").x - 5, 0);
-        var first = RunUntil(() => Find("EnemyBullet"));
-        float shot = Time.time;
-        Assert.Equal(-1, Find("Enemy").transform.localScale.x);
-        var second = RunUntil(() => Find("EnemyBullet") is GameObject b && b != first ? b : null);
+        GameObject first = null, second = null;
+        float shot = 0;
+        for (int i = 0; i < 300 && second == null; i++)
+        {
+            Put("Player", At("Enemy").x - 5);
+            Do("wait 1");
+            var bullet = Find("EnemyBullet");
+            if (first == null && bullet != null)
+            {
+                (first, shot) = (bullet, Time.time);
+                Assert.Equal(-1, Find("Enemy").transform.localScale.x);
+            }
+            else if (bullet != null && bullet != first) second = bullet;
+        }
+        Assert.NotNull(second);
         Assert.True(Time.time - shot >= Find("Enemy").GetComponent<EnemyScript>().shootDelay);
     }
 

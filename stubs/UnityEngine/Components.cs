@@ -18,6 +18,7 @@ namespace UnityEngine
         {
             if (isDown && held.Add(key)) wentDown.Add(key);
             if (!isDown) held.Remove(key);
+            if (!isDown) wentDown.Remove(key);
         }
 
         internal static void NextFrame()
