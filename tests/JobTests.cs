@@ -277,6 +277,7 @@ public class JobTests
         Assert.NotNull(Find("SpeedWall"));
         Assert.InRange(falling.transform.position.x, arena.spawnPos[0].x, arena.spawnPos[1].x);
         RunUntil(() => Engine.objects.Contains(falling) ? null : falling);
+        Assert.DoesNotContain(falling, Engine.objects);
         Assert.True(falling.transform.position.y < 0);
         RunUntil(() => Find("SpeedWinObject"));
         Assert.Equal(arena.speedWinLocation, At("SpeedWinObject"));

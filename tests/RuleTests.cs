@@ -39,20 +39,19 @@ public class RuleTests
         Assert.Equal((jump, 0f), (Player.playerJumpForce, Player.playerDoubleJumpForce));
         Assert.NotEqual(Vector3.zero, At("Player"));
 
-        Game.Start(3);
-        Do("wait 2");
-        jump = Player.playerJumpForce;
-        Collect(Find("ParkourEnding"));
-        Assert.Equal(jump + 3, Player.playerJumpForce);
-
-        Game.Start(4);
-        Do("wait 2");
-        var speed = Player.playerSpeed;
-        Collect(Object.Instantiate(Find("SpeedArena").GetComponent<SpeedArenaGame>().arenaWin, new Vector3(30, 0), Quaternion.identity));
-        Assert.Equal(speed + 3, Player.playerSpeed);
-        Assert.Equal(0, At("Player").x);
-        Collect(Object.Instantiate(Find("ArenaTrigger").GetComponent<ArenaStartScript>().arenaWin, new Vector3(30, 0), Quaternion.identity));
-        Assert.Equal(8, Player.playerHealth);
+        foreach (var scene in new[] { 2, 3, 4 })
+        {
+            Game.Start(scene);
+            Do("wait 2");
+            (var speed, jump) = (Player.playerSpeed, Player.playerJumpForce);
+            Collect(Object.Instantiate(Find("SpeedArena").GetComponent<SpeedArenaGame>().arenaWin, new Vector3(30, 0), Quaternion.identity));
+            Assert.Equal(0, At("Player").x);
+            Collect(Object.Instantiate(Find("ArenaTrigger").GetComponent<ArenaStartScript>().arenaWin, new Vector3(30, 0), Quaternion.identity));
+            Assert.Equal((speed + 3, 8), (Player.playerSpeed, Player.playerHealth));
+            if (scene == 2) continue;
+            Collect(Find("ParkourEnding"));
+            Assert.Equal(jump + 3, Player.playerJumpForce);
+        }
 
         Collect(Find("advancePortal"));
         Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
