@@ -49,9 +49,9 @@ public static class Game
             case "release": Keys(false); break;
             case "press": Keys(true); Engine.Frame(); Keys(false); break;
             case "mouse": Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2])); break;
-            case "click": Engine.Send(Named(words[1]), words[2]); break;
+            case "click": Engine.Send(Named(string.Join(" ", words[1..^1])), words[^1]); break;
             case "wait": for (int i = int.Parse(words[1]); i > 0 && !Application.quitCalled; i--) Engine.Frame(); break;
-            case "show": Show(Named(words[1])); break;
+            case "show": Show(Named(string.Join(" ", words.Skip(1)))); break;
             case null: break;
             default: Console.WriteLine("Commands: hold, release, press, mouse, click, wait, show"); break;
         }
@@ -70,7 +70,7 @@ public static class Game
     /// <summary>A level, the same for scenes 1 to 4; the README gives its layout.</summary>
     static void Level()
     {
-        var portal = Obj("advancePortal", 0, 0, "Collectable").Box(1, 1, true).With<EndingScript>().AsPrefab();
+        var portal = Obj("advancePortal", 0, 0, "Collectable").Box(2, 2, true).With<EndingScript>().AsPrefab();
         portal.layer = 6;
         var enemyBullet = Obj("EnemyBullet", 0, 0, "EMissile").Box(0.3f, 0.3f).Body(0).With<EnemyBuller>().AsPrefab();
         var enemy = Enemy(0, enemyBullet).AsPrefab();
@@ -94,9 +94,9 @@ public static class Game
         Obj("RevealMask", 0, 0).With<RevealMask>(r => { r.maskOB = Obj("Mask", 0, 0).Hidden(); r.filterOB = Obj("Filter", 0, 0).Hidden(); });
 
         var canvas = Obj("GearCanvas", 0, 0).Hidden();
-        Obj("Gear", 5, 0, "Collectable").Box(1, 1, true).With<GearScript>(g => g.canvas = canvas);
-        Obj("ParkourEnding", 10, 0, "Collectable").Box(1, 1, true).With<EndingScript>(e => e.advancedPortal = portal);
-        Obj("EndGoal", 15, 0, "Collectable").Box(1, 1, true);
+        Obj("Gear", 5, 0, "Collectable").Box(2, 2, true).With<GearScript>(g => g.canvas = canvas);
+        Obj("ParkourEnding", 10, 0, "Collectable").Box(2, 2, true).With<EndingScript>(e => e.advancedPortal = portal);
+        Obj("EndGoal", 15, 0, "Collectable").Box(2, 2, true);
         var box = Obj("Box", 20, 3).Box(2, 1).Hidden();
         Obj("BoxTrigger", 20, 0).Box(1, 2, true).With<BoxTriggerEvents>(b => b.boxAppear = box);
         Obj("ZoomZone", 25, 0).Box(2, 4, true).With<ChangeCamera>(c => c.newValue = 8);
@@ -146,7 +146,7 @@ public static class Game
         e.deathParticles = Particles("DeathParticles");
     });
 
-    static GameObject Win(string name, GameObject portal) => Obj(name, 0, 0, "Collectable").Box(1, 1, true).With<EndingScript>(e => e.advancedPortal = portal).AsPrefab();
+    static GameObject Win(string name, GameObject portal) => Obj(name, 0, 0, "Collectable").Box(2, 2, true).With<EndingScript>(e => e.advancedPortal = portal).AsPrefab();
 
     static GameObject Particles(string name) => Obj(name, 0, 0).With<ParticleSystem>().With<ParticlePlay>().With<SelfDestroy>(s => s.timeDestroy = 0.5f).AsPrefab();
 
