@@ -61,8 +61,12 @@ public static class Game
 
     static void Show(GameObject o)
     {
-        Console.WriteLine($"{o.name} at {o.transform.position} scale {o.transform.localScale} active {o.activeInHierarchy} velocity {o.GetComponent<Rigidbody2D>()?.velocity} "
-            + $"text '{o.GetComponent<TMP_Text>()?.text.Replace("\n", " | ")}' sprite {o.GetComponent<SpriteRenderer>()?.sprite?.name} size {o.GetComponent<Camera>()?.orthographicSize} Speed {o.GetComponent<Animator>()?.GetFloat("Speed")}");
+        var (body, text, sprite) = (o.GetComponent<Rigidbody2D>(), o.GetComponent<TMP_Text>(), o.GetComponent<SpriteRenderer>());
+        var (camera, animator) = (o.GetComponent<Camera>(), o.GetComponent<Animator>());
+        Console.WriteLine(string.Join(" ", new[] { o.name, "at " + o.transform.position, "scale " + o.transform.localScale, "active " + o.activeInHierarchy,
+            body == null ? null : "velocity " + body.velocity, text == null ? null : "text '" + text.text.Replace("\n", " | ") + "'",
+            sprite == null ? null : "sprite " + sprite.sprite, camera == null ? null : "size " + camera.orthographicSize,
+            animator == null ? null : "Speed " + animator.GetFloat("Speed") }.Where(part => part != null)));
         foreach (var b in o.components.OfType<MonoBehaviour>())
             Console.WriteLine("  " + b.GetType().Name + ": " + string.Join(", ", b.GetType().GetFields().Select(f => f.Name + " " + f.GetValue(b))));
     }

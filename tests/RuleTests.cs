@@ -64,10 +64,10 @@ public class RuleTests
         Do("wait 1");
         var bullet = Object.Instantiate(Enemy.bulletOB, new Vector3(100, 0), Quaternion.identity);
         Do("wait 250");
-        Assert.True(Engine.objects.Contains(bullet));
+        Assert.Contains(bullet, Engine.objects);
         Assert.True(bullet.transform.position.x < At("Dest1").x - 1);
         Do("wait 60");
-        Assert.False(Engine.objects.Contains(bullet));
+        Assert.DoesNotContain(bullet, Engine.objects);
     }
 
     [Fact]

@@ -79,7 +79,7 @@ namespace UnityEngine
         static readonly System.Random source = new System.Random();
 
         /// <summary>A float from min to max, both ends in.</summary>
-        public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)(source.Next(int.MaxValue) / (double)(int.MaxValue - 1)) * (max - min);
 
         /// <summary>An int from min up to max, max left out.</summary>
         public static int Range(int min, int max) => source.Next(min, max);
