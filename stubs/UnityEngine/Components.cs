@@ -17,8 +17,7 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool isDown)
         {
             if (isDown && held.Add(key)) wentDown.Add(key);
-            if (!isDown) held.Remove(key);
-            if (!isDown) wentDown.Remove(key);
+            else if (!isDown && held.Remove(key)) wentDown.Remove(key);
         }
 
         internal static void NextFrame()
