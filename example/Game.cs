@@ -74,7 +74,7 @@ public static class Game
     /// <summary>A level, the same for scenes 1 to 4; the README gives its layout.</summary>
     static void Level()
     {
-        var portal = Obj("advancePortal", 0, 0, "Collectable").Box(2, 2, true).With<EndingScript>().AsPrefab();
+        var portal = Collectable("advancePortal", 0).With<EndingScript>().AsPrefab();
         portal.layer = 6;
         var enemyBullet = Obj("EnemyBullet", 0, 0, "EMissile").Box(0.3f, 0.3f).Body(0).With<EnemyBuller>().AsPrefab();
         var enemy = Enemy(0, enemyBullet).AsPrefab();
@@ -98,9 +98,9 @@ public static class Game
         Obj("RevealMask", 0, 0).With<RevealMask>(r => { r.maskOB = Obj("Mask", 0, 0).Hidden(); r.filterOB = Obj("Filter", 0, 0).Hidden(); });
 
         var canvas = Obj("GearCanvas", 0, 0).Hidden();
-        Obj("Gear", 5, 0, "Collectable").Box(2, 2, true).With<GearScript>(g => g.canvas = canvas);
-        Obj("ParkourEnding", 10, 0, "Collectable").Box(2, 2, true).With<EndingScript>(e => e.advancedPortal = portal);
-        Obj("EndGoal", 15, 0, "Collectable").Box(2, 2, true);
+        Collectable("Gear", 5).With<GearScript>(g => g.canvas = canvas);
+        Collectable("ParkourEnding", 10).With<EndingScript>(e => e.advancedPortal = portal);
+        Collectable("EndGoal", 15);
         var box = Obj("Box", 20, 3).Box(2, 1).Hidden();
         Obj("BoxTrigger", 20, 0).Box(1, 2, true).With<BoxTriggerEvents>(b => b.boxAppear = box);
         Obj("ZoomZone", 25, 0).Box(2, 4, true).With<ChangeCamera>(c => c.newValue = 8);
@@ -150,7 +150,10 @@ public static class Game
         e.deathParticles = Particles("DeathParticles");
     });
 
-    static GameObject Win(string name, GameObject portal) => Obj(name, 0, 0, "Collectable").Box(2, 2, true).With<EndingScript>(e => e.advancedPortal = portal).AsPrefab();
+    static GameObject Win(string name, GameObject portal) => Collectable(name, 0).With<EndingScript>(e => e.advancedPortal = portal).AsPrefab();
+
+    /// <summary>Collected with E by a player within 1.5 units.</summary>
+    static GameObject Collectable(string name, float x) => Obj(name, x, 0, "Collectable").Box(2, 2, true);
 
     static GameObject Particles(string name) => Obj(name, 0, 0).With<ParticleSystem>().With<ParticlePlay>().With<SelfDestroy>(s => s.timeDestroy = 0.5f).AsPrefab();
 
