@@ -28,6 +28,13 @@ public class JobTests
 
     internal static int Count(string name) => Engine.objects.Count(o => o.name == name);
 
+    /// <summary>Puts the player on the thing and presses E there.</summary>
+    internal static void Collect(GameObject thing)
+    {
+        Player.transform.position = thing.transform.position;
+        Do("wait 2", "press E", "wait 1");
+    }
+
     internal static GameObject RunUntil(Func<GameObject> found, int frames = 400)
     {
         for (; frames > 0 && found() == null; frames--) Engine.Frame();
@@ -176,8 +183,7 @@ public class JobTests
         Assert.Null(Find("Gear"));
         Assert.NotNull(Find("GearCanvas"));
 
-        Put("Player", At("EndGoal").x, 0);
-        Do("wait 2", "press E", "wait 1");
+        Collect(Find("EndGoal"));
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 
@@ -304,8 +310,7 @@ public class JobTests
     {
         Game.Start(2);
         Do("wait 2");
-        Put("Player", At("ParkourEnding").x, 0);
-        Do("wait 2", "press E", "wait 1");
+        Collect(Find("ParkourEnding"));
         Assert.Equal(Player.playerJumpForce, Player.playerDoubleJumpForce);
         Assert.True(Player.doubleJumpAvalible);
         Assert.Equal(Vector3.zero, At("advancePortal"));

@@ -8,12 +8,6 @@ public class RuleTests
 {
     static EnemyScript Enemy => Find("Enemy").GetComponent<EnemyScript>();
 
-    static void Collect(GameObject thing)
-    {
-        Player.transform.position = thing.transform.position;
-        Do("wait 2", "press E", "wait 1");
-    }
-
     [Fact]
     public void EnemyHealthIsSetByScene()
     {
