@@ -42,7 +42,11 @@ public class EndingScript : MonoBehaviour
         // Scenes 2 to 4 reward by object name: parkour, speed (+3), otherwise health (+3).
         if(SceneManager.GetActiveScene().buildIndex == 2)
         {
-            GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            // On a scene unload the player may be gone already.
+            if (GameObject.Find("Player") != null)
+            {
+                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            }
 
             if(gameObject.name.Equals("ParkourEnding"))
             {
@@ -62,7 +66,11 @@ public class EndingScript : MonoBehaviour
 
         if(SceneManager.GetActiveScene().buildIndex == 3)
         {
-            GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            // On a scene unload the player may be gone already.
+            if (GameObject.Find("Player") != null)
+            {
+                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            }
 
             if(gameObject.name.Equals("ParkourEnding"))
             {
@@ -80,7 +88,11 @@ public class EndingScript : MonoBehaviour
 
         if(SceneManager.GetActiveScene().buildIndex == 4)
         {
-            GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            // On a scene unload the player may be gone already.
+            if (GameObject.Find("Player") != null)
+            {
+                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+            }
 
             if(gameObject.name.Equals("ParkourEnding"))
             {

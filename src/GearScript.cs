@@ -18,8 +18,11 @@ public class GearScript : MonoBehaviour
 
     void OnDestroy()
     {
-        // Shows the canvas once this gear object is destroyed, whether it was picked up or the
-        // scene unloaded.
-        canvas.SetActive(true);
+        // Shows the canvas once this gear object is destroyed, unless a scene unload destroyed
+        // the canvas first.
+        if (canvas != null)
+        {
+            canvas.SetActive(true);
+        }
     }
 }

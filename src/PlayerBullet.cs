@@ -63,6 +63,12 @@ public class PlayerBullet : MonoBehaviour
     void OnDestroy()
     {
         // Re-enables firing, so only one player bullet exists at a time.
-        GameObject.Find("Player").GetComponent<PlayerMovement>().canFire = true;
+        // The player may already be gone when the scene unloads.
+        GameObject player = GameObject.Find("Player");
+
+        if (player != null)
+        {
+            player.GetComponent<PlayerMovement>().canFire = true;
+        }
     }
 }

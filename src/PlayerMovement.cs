@@ -21,6 +21,9 @@ public class PlayerMovement : MonoBehaviour
 
     private bool playerCanJump = true;
 
+    // Up is still held from the last jump, so the double jump waits for a new press.
+    private bool jumpHeld;
+
     public float playerDoubleJumpForce;
 
     public bool doubleJumpAvalible = false;
@@ -113,6 +116,10 @@ public class PlayerMovement : MonoBehaviour
 
         movement = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
 
+        if (Input.GetAxisRaw("Vertical") <= 0)
+        {
+            jumpHeld = false;
+        }
 
 
         // Holding down blocks all movement this step.
@@ -126,6 +133,7 @@ public class PlayerMovement : MonoBehaviour
             movePlayer(movement);
             // After a jump, only the double jump remains until the ground is touched again.
             playerCanJump = false;
+            jumpHeld = true;
         }
 
         if (Input.GetAxisRaw("Horizontal") != 0)
@@ -163,7 +171,7 @@ public class PlayerMovement : MonoBehaviour
             // Sets vertical speed directly, so a jump replaces any falling speed.
             rb.velocity = new Vector2(rb.velocity.x, playerJumpForce);
         }
-        else if (direction.y != 0 && doubleJumpAvalible)
+        else if (direction.y != 0 && doubleJumpAvalible && !jumpHeld)
         {
             rb.velocity = new Vector2(rb.velocity.x, playerDoubleJumpForce);
             doubleJumpAvalible = false;
@@ -215,7 +223,8 @@ public class PlayerMovement : MonoBehaviour
     {
         if (collision.gameObject.tag.Equals("Collectable"))
         {
-            if (Input.GetKeyDown(KeyCode.E))
+            // Held rather than just pressed: a key-down can fall between physics steps.
+            if (Input.GetKey(KeyCode.E))
             {
                 // Destroy is deferred to the end of the frame, so the name check below still
                 // works.

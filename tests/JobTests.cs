@@ -96,6 +96,11 @@ public class JobTests
         Assert.False(Player.doubleJumpAvalible);
         Do("wait 100");
         Assert.True(At("Player").y < before && Player.doubleJumpAvalible);
+
+        Do("hold RightArrow", "hold UpArrow", "wait 5");
+        Assert.True(Player.doubleJumpAvalible);
+        Do("release UpArrow", "wait 1", "press UpArrow");
+        Assert.False(Player.doubleJumpAvalible);
     }
 
     [Fact]
