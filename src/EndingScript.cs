@@ -39,13 +39,15 @@ public class EndingScript : MonoBehaviour
 
         numAchived++;
 
+        // On a scene unload the player may be gone already.
+        GameObject player = GameObject.Find("Player");
+
         // Scenes 2 to 4 reward by object name: parkour, speed (+3), otherwise health (+3).
         if(SceneManager.GetActiveScene().buildIndex == 2)
         {
-            // On a scene unload the player may be gone already.
-            if (GameObject.Find("Player") != null)
+            if (player != null)
             {
-                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+                player.transform.position = new Vector3(0, 0, 0);
             }
 
             if(gameObject.name.Equals("ParkourEnding"))
@@ -66,10 +68,9 @@ public class EndingScript : MonoBehaviour
 
         if(SceneManager.GetActiveScene().buildIndex == 3)
         {
-            // On a scene unload the player may be gone already.
-            if (GameObject.Find("Player") != null)
+            if (player != null)
             {
-                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+                player.transform.position = new Vector3(0, 0, 0);
             }
 
             if(gameObject.name.Equals("ParkourEnding"))
@@ -88,10 +89,9 @@ public class EndingScript : MonoBehaviour
 
         if(SceneManager.GetActiveScene().buildIndex == 4)
         {
-            // On a scene unload the player may be gone already.
-            if (GameObject.Find("Player") != null)
+            if (player != null)
             {
-                GameObject.Find("Player").transform.position = new Vector3(0, 0, 0);
+                player.transform.position = new Vector3(0, 0, 0);
             }
 
             if(gameObject.name.Equals("ParkourEnding"))
