@@ -241,7 +241,7 @@ public class PlayerMovement : MonoBehaviour
 
     void shooting()
     {
-        Instantiate(bulletOB, gameObject.GetComponent<PlayerMovement>().shootingPlacement.gameObject.transform.position, Quaternion.identity);
+        Instantiate(bulletOB, shootingPlacement.transform.position, Quaternion.identity);
 
         canFire = false;
     }

@@ -47,7 +47,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => activeSelf = value;
